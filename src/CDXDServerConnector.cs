@@ -9,16 +9,14 @@ using I2.Loc.SimpleJSON;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
-/// Singleton that wraps every request to the game server. All requests share one UnityWebRequest
-/// field, so a response handler reads whichever request was started last.
+/// Singleton that wraps every request to the game server. Each request coroutine keeps its own
+/// UnityWebRequest, so overlapping requests never read each other's answers.
 /// </summary>
 public class CDXDServerConnector : MonoBehaviour
 {
 	public static CDXDServerConnector instance;
 
 	public CIAPShop _iapShop;
-
-	UnityWebRequest www;
 
 	CJsonForm _jsonForm;
 	CDataForm _dataForm;
@@ -103,10 +101,9 @@ public class CDXDServerConnector : MonoBehaviour
 	IEnumerator CreateRequest(string webServiceUrl, bool usePOST, HttpResponseHandler handler, HttpResponseErrorHandler errorHandler, bool useForm = true ) {
 
 
-		CommonHttpRequest (webServiceUrl, usePOST, useForm);
+		// A local request: another request started in the meantime cannot replace it.
+		UnityWebRequest www = CommonHttpRequest (webServiceUrl, usePOST, useForm);
 
-		// Reads the shared www field after the yield. If another request starts in the meantime,
-		// this check sees that newer request.
 		yield return www.Send ();
 
 		if( www.isError ) {
@@ -119,8 +116,9 @@ public class CDXDServerConnector : MonoBehaviour
 	/// <summary>
 	/// useForm false sends no body or query, used by the config call that needs no identity.
 	/// </summary>
-	private void CommonHttpRequest(string webServiceUrl, bool usePOST, bool useForm)
+	private UnityWebRequest CommonHttpRequest(string webServiceUrl, bool usePOST, bool useForm)
 	{
+		UnityWebRequest www;
 		Dictionary<string, string> tempForm = null;
 
 		if (useForm) {
@@ -152,6 +150,7 @@ public class CDXDServerConnector : MonoBehaviour
 				www = UnityWebRequest.Get ( CSystemConstant.WEB_SERVER_URL_PREFIX + webServiceUrl );
 			}
 		}
+		return www;
 	}
 
 	private void HanderDefaultError(string error)
@@ -349,15 +348,14 @@ public class CDXDServerConnector : MonoBehaviour
 			Debug.Log ("Save Fail");
 		}
 
-		// The waiting screen is only hidden on an HTTP success. The save error path leaves it
-		// shown.
+		// Hidden on both RESULT branches; HanderSaveError hides it too.
 		CSystemWaitingBGCtrl.instance.HideWaitingBG ();
 	}
 
 	private void HanderSaveError(string error)
 	{
 		CSystemAlertManager.instance.OpenPopupById("CloudSaveFail");
-
+		CSystemWaitingBGCtrl.instance.HideWaitingBG ();
 		Debug.Log (error);
 	}
 
@@ -419,13 +417,14 @@ public class CDXDServerConnector : MonoBehaviour
             Debug.Log("Load Fail");
         }
 
-        // Hidden on both RESULT branches; HanderLoadError does not hide it.
+        // Hidden on both RESULT branches; HanderLoadError hides it too.
         CSystemWaitingBGCtrl.instance.HideWaitingBG();
     }
 
 	private void HanderLoadError(string error)
 	{
 		CSystemAlertManager.instance.OpenPopupById("CloudLoadFail");
+		CSystemWaitingBGCtrl.instance.HideWaitingBG ();
 		Debug.Log (error);
 	}
 
@@ -518,7 +517,7 @@ public class CDXDServerConnector : MonoBehaviour
 
 	IEnumerator CreateReceiptRequest(string webServiceUrl, HttpReceiptResponseHandler handler, HttpResponseErrorHandler errorHandler, Product p, System.Action<Product> confirm ) {
 
-		CommonHttpRequest ( webServiceUrl, true, true );
+		UnityWebRequest www = CommonHttpRequest ( webServiceUrl, true, true );
 
 		yield return www.Send ();
 
@@ -620,7 +619,7 @@ public class CDXDServerConnector : MonoBehaviour
     /// </summary>
     IEnumerator CreateIAPUseCoinRequest(string webServiceUrl, HttpUserRcoinResponseHandler handler, HttpResponseErrorHandler errorHandler, System.Action confirm, System.Action errorMethod)
     {
-        CommonHttpRequest(webServiceUrl, true, true);
+        UnityWebRequest www = CommonHttpRequest(webServiceUrl, true, true);
 
         yield return www.Send();
 
@@ -669,12 +668,16 @@ public class CDXDServerConnector : MonoBehaviour
             {
                 errorMethod();
                 CSystemAlertManager.instance.OpenPopupById("IAP_NetworkError");
-                // Returns without hiding the waiting screen; an outer RESULT other than "1" calls
-                // neither callback.
-                return;
             }
 
         }
+        else
+        {
+            // An outer RESULT other than "1" fails the same way, so the caller can try again.
+            errorMethod();
+            CSystemAlertManager.instance.OpenPopupById("IAP_NetworkError");
+        }
+        // The waiting screen is hidden on every path.
         CSystemWaitingBGCtrl.instance.HideWaitingBG();
     }
 

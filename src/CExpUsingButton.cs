@@ -116,7 +116,7 @@ public class CExpUsingButton : MonoBehaviour, IPointerDownHandler, IPointerUpHan
             case "MagicSword":          CAchievementManager.instance.UnlockAchievement("Trustworthy MagicSword");    break;
 
             case "CrossBow":            CAchievementManager.instance.UnlockAchievement("Strong CrossBow");       break;
-            case "Bomb":                CAchievementManager.instance.UnlockAchievement("Strong Boom");           break;
+            case "Boom":                CAchievementManager.instance.UnlockAchievement("Strong Boom");           break;
             case "MagicBow":            CAchievementManager.instance.UnlockAchievement("Strong MagicBow");       break;
             case "Cannon":              CAchievementManager.instance.UnlockAchievement("Strong Cannon");         break;
 

@@ -1,0 +1,89 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.Networking;
+using I2.Loc.SimpleJSON;
+using PlatformerPro;
+
+public class CCloudDataManager : MonoBehaviour
+{
+    public static CCloudDataManager Instance;
+
+    public bool _isSetLastSavedDateTime;
+    public DateTime _lastSavedDateTime;
+
+    CPauseDataMenuCtrl _panel;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    public void SaveCloud()
+    {
+        CDXDServerConnector connector = CDXDServerConnector.instance;
+        CSystemWaitingBGCtrl.instance.ShowWaitingBG();
+        connector._saveHandler = () => SetLastSavedDate(connector._regdate);
+        connector.Save(CGameLoader.PlayDataXml);
+    }
+
+    public void LoadCloud(bool inMain)
+    {
+        CDXDServerConnector connector = CDXDServerConnector.instance;
+        CSystemWaitingBGCtrl.instance.ShowWaitingBG();
+        connector._loadHandler = () =>
+        {
+            connector._loadHandler = null;
+            SetLastSavedDate(connector._regdate);
+            if (!CGameLoader.SetPlayDataXml(connector._serverXml))
+            {
+                CSystemAlertManager.instance.OpenPopupById("CloudLoadFail");
+                return;
+            }
+            CSystemAlertManager.instance.OpenPopupById("CloudLoadSuccess");
+            if (!inMain && CGameLoader.instance)
+                CGameLoader.instance.LoadGame();
+        };
+        connector.OnLoad();
+    }
+
+    // Asks the server for the last cloud save date only: no waiting screen, no popup, local data untouched.
+    public void LoadCloudAtEnableDataPopup(CPauseDataMenuCtrl panel)
+    {
+        _panel = panel;
+        CUserLinkData user = CDXDServerConnector.instance.UserData;
+        if (user != null && user.isLink)
+            StartCoroutine(LoadLastSavedDate(user));
+    }
+
+    IEnumerator LoadLastSavedDate(CUserLinkData user)
+    {
+        const string url = "/game/load.php";
+        CJsonForm form = new CJsonForm();
+        form.LANG = Application.systemLanguage.ToString();
+        form.SetValues(user, url, JsonUtility.ToJson(new CDataForm().SetTEXT(string.Empty)));
+        string json = JsonUtility.ToJson(form);
+        json = json.Replace(CSystemConstant.MD5_SEED, Assets.USecurity.Md5.ComputeHash(json).ToLower());
+        UnityWebRequest www = UnityWebRequest.Get(CSystemConstant.WEB_SERVER_URL_PREFIX + url + "?a=" + user.guid + "&b=" + WWW.EscapeURL(Assets.USecurity.Base64.Encode(json)));
+        yield return www.Send();
+        if (www.isError)
+            yield break;
+        JSONNode response = JSON.Parse(www.downloadHandler.text);
+        if ((string)response["RESULT"] == "1")
+            SetLastSavedDate(JSON.Parse(response["DATA"])["REGDATE"]);
+        else
+            _isSetLastSavedDateTime = false;
+        if (_panel)
+            _panel.UpdateLastSavedDateText();
+    }
+
+    // REGDATE is "yyyy-MM-dd HH:mm:ss" in UTC.
+    void SetLastSavedDate(string regdate)
+    {
+        _isSetLastSavedDateTime = DateTime.TryParseExact(regdate, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture,
+            DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out _lastSavedDateTime);
+        if (_panel && _panel.gameObject.activeInHierarchy)
+            _panel.UpdateLastSavedDateText();
+    }
+}

@@ -1,0 +1,5 @@
+public interface IPopup
+{
+    bool IsCloseable();
+    void CloseByEscKey();
+}
