@@ -49,6 +49,7 @@ public static partial class Scene
 		root.SetActive(false);
 		BuildSystem(root);
 		BuildCharacter(root);
+		BuildCloud(root);
 		BuildMenus(root);
 		BuildShop(root);
 		BuildDeath(root);
@@ -64,6 +65,7 @@ public static partial class Scene
 
 	static partial void BuildSystem(GameObject root);
 	static partial void BuildCharacter(GameObject root);
+	static partial void BuildCloud(GameObject root);
 	static partial void BuildMenus(GameObject root);
 	static partial void BuildShop(GameObject root);
 	static partial void BuildDeath(GameObject root);
