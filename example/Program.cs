@@ -119,6 +119,7 @@ public static class Commands
 	public static void PrintScreen()
 	{
 		foreach (GameObject root in Scene.Roots) Print(root.transform, 0);
+		if (GUI.drawnFrame == Time.frameCount) Console.WriteLine("GUI overlay  alpha=" + GUI.drawnColor.a.ToString("0.00", CultureInfo.InvariantCulture));
 	}
 
 	static void Print(Transform t, int depth)

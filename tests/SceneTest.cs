@@ -24,6 +24,7 @@ public abstract class SceneTest
 		Application.persistentDataPath = Path.Combine(Root, Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_SIGNED_IN_ID", signedInId);
 		Environment.SetEnvironmentVariable("GAME_RECEIPTS_PAID", null);
+		Environment.SetEnvironmentVariable("GAME_AD", "0");
 		UnityEngine.Purchasing.BillingStandIn.Paid = false;
 		EasyMobile.AdManager.Reset();
 		CSystemConstant.USING_AD = true;

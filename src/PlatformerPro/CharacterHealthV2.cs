@@ -13,10 +13,11 @@ namespace PlatformerPro
                 handler.ShowDieDialog();
         }
 
-        // Back to life with full health.
+        // Back to life with full health; the health bar redraws on the values update.
         public void Revive()
         {
             CurrentHealth = MaxHealth;
+            MaxHealth = MaxHealth;
             Debug.Log(name + " revived, health " + CurrentHealth);
         }
     }

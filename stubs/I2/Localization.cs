@@ -23,7 +23,7 @@ namespace I2.Loc
                 if (!File.Exists(path)) return _terms;
                 foreach (string line in File.ReadAllLines(path))
                 {
-                    string[] cells = line.Split('\t').Select(c => c.Trim().Replace("\\n", "\n")).ToArray();
+                    string[] cells = line.Split('\t').Select(c => c.Replace("\\n", "\n")).ToArray();
                     if (cells[0].Length == 0) continue;
                     if (_languages.Length == 0) _languages = cells;
                     else _terms[cells[0]] = cells;

@@ -23,6 +23,7 @@ namespace PlatformerPro
         public string Type { get; }
         public int Amount { get; }
         public ItemEventArgs(ItemClass itemClass, string type, int amount) { ItemClass = itemClass; Type = type; Amount = amount; }
+        public override string ToString() => Type + " x" + Amount;
     }
 
     public class ItemManager : MonoBehaviour

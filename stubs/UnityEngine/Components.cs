@@ -43,7 +43,7 @@ namespace UnityEngine
         public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = texture ? texture.name : "" };
+            new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = !texture ? "" : texture.name != "" ? texture.name : texture.width + "x" + texture.height };
     }
 
     public class Camera : Behaviour
