@@ -23,6 +23,9 @@ public static class Program
 			Console.WriteLine("> " + line.Trim());
 			Commands.Execute(line);
 		}
+		// Input ended: the game quits, so its scripts get OnDisable and OnDestroy.
+		foreach (GameObject root in Scene.Roots) UnityEngine.Object.Destroy(root);
+		Engine.Step(0);
 	}
 }
 
@@ -72,21 +75,33 @@ public static class Commands
 		throw new ArgumentException("unknown pointer event " + kind);
 	}
 
-	// Calls the method on the first of the object's components (or the object itself) that has it with that many parameters.
+	// Calls the method on every component of the object (or the object itself) that has it with that many parameters,
+	// as the engine's messages reach every script; a field's or property's name alone prints its value.
 	static object Call(GameObject go, string name, string[] args)
 	{
 		if (go == null) throw new ArgumentException("no such object");
+		object result = null;
+		bool called = false;
 		foreach (object target in go.GetComponents<Component>().Cast<object>().Append(go))
 		{
 			MethodInfo m = target.GetType().GetMethods(Flags).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length);
+			FieldInfo f = target.GetType().GetField(name, Flags | BindingFlags.Static);
+			PropertyInfo p = target.GetType().GetProperty(name, Flags | BindingFlags.Static);
+			if (m == null && (f != null || p != null) && args.Length == 0 && !called)
+			{
+				result = f != null ? f.GetValue(target) : p.GetValue(target);
+				Console.WriteLine("-> " + result);
+				return result;
+			}
 			if (m == null) continue;
 			ParameterInfo[] ps = m.GetParameters();
 			object[] values = ps.Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-			object result = m.Invoke(target, values);
+			result = m.Invoke(target, values);
 			if (m.ReturnType != typeof(void)) Console.WriteLine("-> " + result);
-			return result;
+			called = true;
 		}
-		throw new ArgumentException("no method " + name + " with " + args.Length + " argument(s) on " + go.name);
+		if (!called) throw new ArgumentException("no method " + name + " with " + args.Length + " argument(s) on " + go.name);
+		return result;
 	}
 
 	static object Convert(string s, Type t)

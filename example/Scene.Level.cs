@@ -1,26 +1,6 @@
 // The level objects: bonus box rewards, item-driven fire and wall, generator and electronics, coffin, and the small objects.
-using System.Reflection;
 using PlatformerPro;
 using UnityEngine;
-
-// The physics engine's part the commands lack: a contact reaches every script of the touched object; Field prints any field.
-public class LevelProbe : MonoBehaviour
-{
-	public void Touch(GameObject target, GameObject other)
-	{
-		target.SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>());
-	}
-
-	public object Field(GameObject go, string field)
-	{
-		foreach (Component c in go.GetComponents<Component>())
-		{
-			FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-			if (f != null) return f.GetValue(c);
-		}
-		return null;
-	}
-}
 
 // A turning platform (an animation in the level): turns about z each frame.
 public class LevelTurner : MonoBehaviour
@@ -38,7 +18,6 @@ public static partial class Scene
 	static partial void BuildLevel(GameObject root)
 	{
 		GameObject level = Make("Level", root);
-		Make<LevelProbe>("LevelProbe", level);
 
 		CBonusBoxRewardManager box = Make<CBonusBoxRewardManager>("BonusBox", level);
 		box._expProb = 50;

@@ -53,7 +53,7 @@ public class LevelObjectsTests : SceneTest
 	[Fact]
 	public void AquaMirrorMakesFireHarmlessAndTouchingRemovesIt()
 	{
-		Run("LevelProbe Touch FloorFire Hero");
+		Run("FloorFire OnTriggerEnter2D Hero");
 		Assert.Equal(99, Health);
 		Assert.NotNull(Scene.Find("FloorFire"));
 
@@ -64,10 +64,10 @@ public class LevelObjectsTests : SceneTest
 		Run("Bag Activate EarthMirror");
 		Assert.True(Get<Hazard>("FloorFire").damageCharacters);
 		Run("Bag Activate AquaMirror");
-		Run("LevelProbe Touch FloorFire Hero");
+		Run("FloorFire OnTriggerEnter2D Hero");
 		Assert.Equal(PlatformerPro.AnimationState.REMOVE_FIRE, Scene.Hero.AnimationState);
 		Engine.Run(0.1f);
-		Run("LevelProbe Touch FloorFire Hero");
+		Run("FloorFire OnTriggerEnter2D Hero");
 		Assert.Equal(99, Health);
 		Engine.Run(0.25f);
 		Assert.Null(Scene.Find("FloorFire"));
@@ -79,12 +79,12 @@ public class LevelObjectsTests : SceneTest
 	{
 		Run("Hero CollectItem KEY EarthMirror 1");
 		Run("Bag Activate EarthMirror");
-		Run("LevelProbe Touch ElectricWall Hero");
+		Run("ElectricWall OnTriggerEnter2D Hero");
 		Assert.Equal(100, Health);
 		Assert.False(Get<Collider2D>("ElectricWallBlock").enabled);
 
 		Run("Bag Deactivate EarthMirror");
-		Run("LevelProbe Touch ElectricWall Hero");
+		Run("ElectricWall OnTriggerEnter2D Hero");
 		Assert.Equal(99, Health);
 		Assert.True(Get<Collider2D>("ElectricWallBlock").enabled);
 	}
