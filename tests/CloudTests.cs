@@ -9,7 +9,6 @@ using Xunit;
 public class CloudTests : SceneTest
 {
 	internal static CDXDServerConnector Server => CDXDServerConnector.instance;
-	internal static string Text(string name) => Get<Text>(name).text;
 	internal static string Term(string id) => CSystemAlertManager.Term("Popup/" + id);
 
 	internal static void SaveAndOpenData()
@@ -128,7 +127,7 @@ public class CloudSignedOutTests : SceneTest
 	{
 		CloudTests.SaveAndOpenData();
 		Run("pointer click CloudSaveButton");
-		Assert.Equal(CloudTests.Term("CloudLogin"), CloudTests.Text("AlertMessage"));
+		Assert.Equal(CloudTests.Term("CloudLogin"), Text("AlertMessage"));
 		Assert.False(Scene.Find("YesNoPanel").activeSelf);
 	}
 

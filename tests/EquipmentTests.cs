@@ -8,15 +8,9 @@ using Xunit;
 
 public class EquipmentTests : SceneTest
 {
-	public EquipmentTests()
-	{
-		while (CMenuManager.instance.HasOpenedMenu) CMenuManager.instance.CloseMenu();
-	}
-
 	static ItemManager Items => Scene.Hero.GetComponent<ItemManager>();
 	static CLevelManager Axe => Get<CLevelManager>("Level_SteelAxe");
 	static string Sprite(string name) => Get<Image>(name).overrideSprite?.name;
-	static bool Active(string name) => Scene.Find(name).activeInHierarchy;
 
 	static void Hold(int exp)
 	{
@@ -74,13 +68,13 @@ public class EquipmentTests : SceneTest
 	[Fact]
 	public void HudShowsRingAndSkillUiForItems()
 	{
-		Assert.False(Active("MpUI") || Active("FireUI") || Get<Image>("RingIcon").enabled);
+		Assert.False(Shown("MpUI") || Shown("FireUI") || Get<Image>("RingIcon").enabled);
 		Run("Ring Activate StoneRing");
 		Assert.Equal("StoneRing", Sprite("RingIcon"));
 		Assert.Equal("MpGaugeStone", Sprite("MpGauge"));
 		Run("Hero CollectItem KEY CrossBow 1");
-		Assert.True(Active("FireUI") && Active("ArrowCountUI"));
-		Assert.False(Active("BombCountUI"));
+		Assert.True(Shown("FireUI") && Shown("ArrowCountUI"));
+		Assert.False(Shown("BombCountUI"));
 	}
 
 	[Theory]

@@ -13,18 +13,8 @@ using Xunit;
 
 public class MenuTests : SceneTest
 {
-	// The promotion popup (once a run) would sit under these menus.
-	public MenuTests() : base(NoPromotion()) {}
-
-	static string NoPromotion()
-	{
-		CSystemConstant.IS_SHOW_PROMOTION_POPUP = true;
-		return "player-1";
-	}
-
 	static CMenuManager Menus => CMenuManager.instance;
 	static bool Paused => TimeManager.Instance.Paused;
-	static bool Shown(string name) => Scene.Find(name).activeInHierarchy;
 
 	static string Output(Action action)
 	{

@@ -45,4 +45,14 @@ public abstract class SceneTest
 	{
 		return Scene.Find(name).GetComponent<T>();
 	}
+
+	protected static bool Shown(string name)
+	{
+		return Scene.Find(name).activeInHierarchy;
+	}
+
+	protected static string Text(string name)
+	{
+		return Get<UnityEngine.UI.Text>(name).text;
+	}
 }

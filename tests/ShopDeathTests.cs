@@ -21,8 +21,6 @@ public class ShopDeathTests : SceneTest
 		return "shop-" + Guid.NewGuid().ToString("N");
 	}
 
-	static bool Shown(string name) => Scene.Find(name).activeInHierarchy;
-	static string Text(string name) => Get<Text>(name).text;
 	static CharacterHealthV2 Health => Get<CharacterHealthV2>("Hero");
 
 	static void Die()
