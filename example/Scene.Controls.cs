@@ -1,7 +1,6 @@
 // The on-screen controls with their layout handles (drag to move, resize handles, hold toggle), and the dev menu.
 using PlatformerPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scene

@@ -72,20 +72,21 @@ public static partial class Scene
 		CEquipItemLevelNoti noti = Make<CEquipItemLevelNoti>("EquipLevelNoti", Find("MainUI"));
 		noti._itemManager = items;
 		noti._mainIconNoti = MakeImage("StatusBadge", Find("StatusButton"));
-		noti._activationGroups = new[] { "Weapon", "SubWeapon", "Ring", "Skill" }.Select(g => Find(g).GetComponent<ActivationGroup>()).ToArray();
+		noti._activationGroups = new[] { "Weapon", "SubWeapon", "Ring", "Skill", "Bag" }.Select(g => Find(g).GetComponent<ActivationGroup>()).ToArray();
 
-		foreach (string group in new[] { "Weapon", "Ring" })
+		foreach (string group in new[] { "Weapon", "SubWeapon", "Ring", "Bag" })
 		{
+			ActivationGroup activation = Find(group).GetComponent<ActivationGroup>();
 			GameObject panel = Make("Equip" + group, menu);
 			Add<CEquipItemSubmitGroupCtrl>(panel);
 			CEquipItemGroupCtrl ctrl = Add<CEquipItemGroupCtrl>(panel);
 			ctrl._equipItemGroupId = group;
-			ctrl._itemCtrls = new CEquipItemCtrl[4];
-			for (int i = 0; i < 4; i++) ctrl._itemCtrls[i] = MakeEquipRow("Equip" + group + (i + 1), panel);
+			ctrl._itemCtrls = new CEquipItemCtrl[activation.items.Count];
+			for (int i = 0; i < ctrl._itemCtrls.Length; i++) ctrl._itemCtrls[i] = MakeEquipRow("Equip" + group + (i + 1), panel);
 
 			CEquipItemLevelStatusNoti badge = Make<CEquipItemLevelStatusNoti>("Equip" + group + "Badge", panel);
 			badge._parentNoti = noti;
-			badge._activationGroup = Find(group).GetComponent<ActivationGroup>();
+			badge._activationGroup = activation;
 			badge._mainIconNoti = Add<Image>(badge.gameObject);
 		}
 	}

@@ -60,8 +60,7 @@ public static partial class Scene
 		coffine._eventActivator.onActivate.AddListener(() =>
 		{
 			opened.SetActive(true);
-			items.CollectItem(ItemClass.KEY, "FireMirror", 1);
-			Debug.Log("Coffin opened: FireMirror given");
+			items.CollectItem(ItemClass.KEY, coffine._acquiredItemId, 1);
 		});
 
 		GameObject falling = Make("FallingBlock", level);

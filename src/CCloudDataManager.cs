@@ -73,9 +73,7 @@ public class CCloudDataManager : MonoBehaviour
         if ((string)response["RESULT"] == "1")
             SetLastSavedDate(JSON.Parse(response["DATA"])["REGDATE"]);
         else
-            _isSetLastSavedDateTime = false;
-        if (_panel)
-            _panel.UpdateLastSavedDateText();
+            SetLastSavedDate(null);
     }
 
     // REGDATE is "yyyy-MM-dd HH:mm:ss" in UTC.

@@ -16,11 +16,7 @@ public class CGenerator : MonoBehaviour {
         _electronics.Add(electronics);
     }
 
-    public void SwitchOn() { Switch(true); }
-    public void SwitchOff() { Switch(false); }
-    public void Toggle() { Switch(!isActivate); }
-
-    protected void Switch(bool on) {
+    public void Switch(bool on) {
         isActivate = on;
         Character character = CharacterLoader.GetCharacterLoader().character;
         foreach (var e in _electronics) {

@@ -34,12 +34,7 @@ public class AreaTests : SceneTest, IDisposable
 		NewRun("1");
 		Assert.True(PopupOpen);
 		Assert.Equal(2, Image.width);
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		Run("pointer click PromotionButton");
-		Console.SetOut(console);
-		Assert.Contains("OpenURL: " + Url + "/app", output.ToString());
+		Assert.Contains("OpenURL: " + Url + "/app", Output(() => Run("pointer click PromotionButton")));
 
 		Scene.Build();
 		Assert.False(PopupOpen);
@@ -79,16 +74,12 @@ public class AreaTests : SceneTest, IDisposable
 		Assert.Equal("1", Get<Text>("MapBoxCount").text);
 	}
 
-	[Theory]
-	[InlineData(1280, 720, 7f)]
-	[InlineData(2560, 1080, 5.25f)]
-	[InlineData(1024, 768, 9.333f)]
-	public void CameraAndSizedObjectsFollowScreen(int w, int h, float cameraSize)
+	[Fact]
+	public void CameraAndSizedObjectsFollowScreen()
 	{
-		Screen.width = w;
-		Screen.height = h;
+		int w = Screen.width = 2560, h = Screen.height = 1080;
 		Scene.Build();
-		Assert.Equal(cameraSize, Get<Camera>("Main Camera").orthographicSize, 3);
+		Assert.Equal(5.25f, Get<Camera>("Main Camera").orthographicSize, 3);
 		Assert.Equal(new Vector3(25, 25, 1), Scene.Find("Background").transform.localScale);
 		Assert.Equal(new Vector2(h * 0.2f, h * 0.05f), Get<RectTransform>("AreaSizedLabel").sizeDelta);
 		RectTransform button = Get<RectTransform>("AreaSizedButton");

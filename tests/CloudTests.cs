@@ -1,6 +1,5 @@
-// Issue 3: account, data panel, cloud save and load with their failures, config and logs reaching the stand-in server.
+// Account, data panel, cloud save and load with their failures, config and logs reaching the stand-in server.
 using System;
-using System.IO;
 using PlatformerPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -78,21 +77,17 @@ public class CloudTests : SceneTest
 	[Fact]
 	public void ConfigSaveLogAndErrorLogReachTheServer()
 	{
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
+		string output = Output(() =>
 		{
 			Run("Server OnConfig");
 			Run("Server SaveLog reached-A2");
 			Run("Server SendErrorLog crash-in-dialog");
 			Wait(1);
-		}
-		finally { Console.SetOut(console); }
+		});
 		string guid = " " + Server.UserData.guid + " ";
-		Assert.Contains("GG_VERSION = 1", output.ToString());
-		Assert.Matches("save_log.php: .*" + guid + "reached-A2", output.ToString());
-		Assert.Matches("debug.php: .*" + guid + "crash-in-dialog", output.ToString());
+		Assert.Contains("GG_VERSION = 1", output);
+		Assert.Matches("save_log.php: .*" + guid + "reached-A2", output);
+		Assert.Matches("debug.php: .*" + guid + "crash-in-dialog", output);
 	}
 
 	[Fact]

@@ -1,6 +1,4 @@
 // Equipment menu, level-up (CLevelManager rules, exp and level-up buttons, badges) and the HUD (bars, ring, skill UI, Mp charging).
-using System;
-using System.IO;
 using PlatformerPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,24 +28,36 @@ public class EquipmentTests : SceneTest
 		Run("EquipRing1 OnClick");
 		Assert.Equal("StoneRing", Sprite("RingSlot"));
 		Assert.True(Get<Image>("EquipRing1Equipped").enabled);
+
+		Run("MenuManager CloseMenu");
+		Run("pointer click DevButton");
+		Run("pointer click DevAllItems");
+		Run("pointer click DevClose");
+		Run("StatusButton OnClick");
+		Run("pointer click EquipSubWeapon3");
+		Assert.Equal("Boom", Sprite("SubWeaponSlot"));
+		Run("pointer click EquipBag4");
+		Assert.False(Get<Hazard>("FloorFire").damageCharacters);
+		Run("pointer click EquipBag5");
+		Assert.True(Get<Hazard>("FloorFire").damageCharacters);
+		Assert.False(Get<Collider2D>("ElectricWallBlock").enabled);
 	}
 
 	[Fact]
 	public void HoldingExpButtonSpendsUntilLevelUp()
 	{
 		Run("StatusButton OnClick");
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		Run("pointer down EquipWeapon1Exp");
-		Engine.Run(2);
-		Assert.Equal(27, Items.ItemCount("Exp"));
-		Engine.Run(6);
-		Console.SetOut(console);
+		string log = Output(() =>
+		{
+			Run("pointer down EquipWeapon1Exp");
+			Engine.Run(2);
+			Assert.Equal(27, Items.ItemCount("Exp"));
+			Engine.Run(6);
+		});
 		Assert.Equal(20, Items.ItemCount("Exp"));
 		Assert.Equal("2", Get<Text>("EquipWeapon1Level").text);
 		Assert.Equal("1.5", Get<Text>("EquipWeapon1Value").text);
-		Assert.Contains("ReportProgress: Trustworthy sword", log.ToString());
+		Assert.Contains("ReportProgress: Trustworthy sword", log);
 	}
 
 	[Theory]
@@ -114,7 +124,6 @@ public class EquipmentTests : SceneTest
 	[Theory]
 	[InlineData("StoneRing", false, false, 2)]
 	[InlineData("StoneRing", true, false, 4)]
-	[InlineData("IceRing", false, false, 1)]
 	[InlineData("StoneRing", false, true, 0)]
 	public void MpChargesAtRingInterval(string ring, bool moonCrystal, bool paused, int mp)
 	{

@@ -93,7 +93,7 @@ public class LevelObjectsTests : SceneTest
 	public void GeneratorSwitchesItsElectronics()
 	{
 		Assert.True(Get<Platform>("ElectricDoor").IsActivated);
-		Run("Generator SwitchOff");
+		Run("Generator Switch false");
 		Assert.False(Get<Platform>("ElectricDoor").IsActivated);
 		Assert.False(Get<Animator>("ElectricLiftLamp").enabled);
 
@@ -104,7 +104,7 @@ public class LevelObjectsTests : SceneTest
 		late.SetActive(true);
 		Engine.Step(0.1f);
 		Assert.False(platform.IsActivated);
-		Run("Generator Toggle");
+		Run("Generator Switch true");
 		Assert.True(Get<CGenerator>("Generator").isActivate);
 		Assert.True(platform.IsActivated && Get<Animator>("ElectricDoorLamp").enabled);
 	}

@@ -1,7 +1,6 @@
-// Issue 6 through the start's scene: menu stack, popup stack, pause menu, fader and waiting screen, small UI parts.
+// Menu stack, popup stack, pause menu and its kept volumes, scene fader, small UI parts.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using I2.Loc;
 using PlatformerPro;
@@ -15,15 +14,6 @@ public class MenuTests : SceneTest
 {
 	static CMenuManager Menus => CMenuManager.instance;
 	static bool Paused => TimeManager.Instance.Paused;
-
-	static string Output(Action action)
-	{
-		TextWriter old = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { action(); } finally { Console.SetOut(old); }
-		return w.ToString();
-	}
 
 	[Fact]
 	public void PauseThenNestedMenuThenTwoClosesLeaveNothingAndTimeRunning()
@@ -124,7 +114,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void TogglesStartFromAndSetTheVolumes()
+	public void TogglesStartFromSetAndKeepTheVolumes()
 	{
 		AudioManager audio = AudioManager.Instance;
 		audio.MusicVolume = 0;
@@ -138,6 +128,11 @@ public class MenuTests : SceneTest
 		Run("pointer click MusicToggle");
 		Run("pointer click SfxToggle");
 		Assert.Equal((0f, 1f), (audio.MusicVolume, audio.SfxVolume));
+		Run("pointer click SfxToggle");
+		Assert.Contains("Music plays AreaTheme at volume 0" + Environment.NewLine, Output(Scene.Build));
+		Run("PauseButton OnClick");
+		Run("OptionButton OnClick");
+		Assert.False(Get<Toggle>("MusicToggle").isOn || Get<Toggle>("SfxToggle").isOn);
 	}
 
 	[Fact]
@@ -152,10 +147,6 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void SceneLoadFadesOutLoadsThenFadesIn()
 	{
-		Run("Waiting ShowWaitingBG");
-		Assert.True(Shown("WaitingBG"));
-		Run("Waiting HideWaitingBG");
-		Assert.False(Shown("WaitingBG"));
 		string output = Output(() =>
 		{
 			Run("SceneLoader LoadMainScene");

@@ -51,6 +51,15 @@ public abstract class SceneTest
 		return Scene.Find(name).activeInHierarchy;
 	}
 
+	protected static string Output(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try { action(); } finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+
 	protected static string Text(string name)
 	{
 		return Get<UnityEngine.UI.Text>(name).text;

@@ -1,4 +1,4 @@
-// Issue 4 through the start's scene: shop list and purchases, death and the die dialog's revives, ads.
+// Shop list and purchases, death and the die dialog's revives, ads.
 using System;
 using System.Linq;
 using EasyMobile;

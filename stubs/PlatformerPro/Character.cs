@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace PlatformerPro
 {
-    public enum AnimationState { IDLE, DEATH, REMOVE_FIRE }
+    public enum AnimationState { IDLE, REMOVE_FIRE }
 
     public class Character : MonoBehaviour
     {
@@ -77,11 +77,8 @@ namespace PlatformerPro
 
     public class SpecialMovement_Swim : Movement
     {
-        public bool IsSwimming { get; protected set; }
-
         public virtual void StartSwim()
         {
-            IsSwimming = true;
             Debug.Log(Character.name + " swims");
         }
     }

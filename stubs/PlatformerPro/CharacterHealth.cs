@@ -15,7 +15,7 @@ namespace PlatformerPro
         [SerializeField] protected int maxHealth = 100;
         [SerializeField] protected int health = 100;
         protected bool invulnerable;
-        public event EventHandler<HealedEventArgs> Healed, MaxValuesUpdated;
+        public event EventHandler<HealedEventArgs> MaxValuesUpdated;
         public event EventHandler Died;
 
         public int MaxHealth
@@ -34,13 +34,6 @@ namespace PlatformerPro
         public bool IsDead => health <= 0;
 
         public void SetInvulnerable() { invulnerable = true; }
-
-        public virtual void Heal(int amount)
-        {
-            if (IsDead) return;
-            CurrentHealth += amount;
-            Healed?.Invoke(this, new HealedEventArgs(amount));
-        }
 
         public virtual void Damage(int amount)
         {

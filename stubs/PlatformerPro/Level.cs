@@ -34,8 +34,9 @@ namespace PlatformerPro
     public class AudioManager : MonoBehaviour
     {
         public static AudioManager Instance { get; protected set; }
-        public float MusicVolume { get; set; } = 1f;
-        public float SfxVolume { get; set; } = 1f;
+        // Kept in the player prefs, so the volumes last between runs.
+        public float MusicVolume { get { return PlayerPrefs.GetFloat("MusicVolume", 1f); } set { PlayerPrefs.SetFloat("MusicVolume", value); } }
+        public float SfxVolume { get { return PlayerPrefs.GetFloat("SfxVolume", 1f); } set { PlayerPrefs.SetFloat("SfxVolume", value); } }
         public float MusicVolumeInGame { get; set; } = 1f;
         void Awake() { Instance = this; }
     }

@@ -4,7 +4,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, BeginDrag = 13, EndDrag }
+    public enum EventTriggerType { PointerExit, PointerDown, PointerUp, PointerClick, Drag }
 
     public class BaseEventData
     {
@@ -21,7 +21,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
 
     public class EventTrigger : MonoBehaviour
     {
@@ -77,7 +76,6 @@ namespace UnityEngine.EventSystems
                 case EventTriggerType.PointerUp: if (c is IPointerUpHandler b) { b.OnPointerUp(d); return true; } break;
                 case EventTriggerType.PointerExit: if (c is IPointerExitHandler e) { e.OnPointerExit(d); return true; } break;
                 case EventTriggerType.PointerClick: if (c is IPointerClickHandler k) { k.OnPointerClick(d); return true; } break;
-                case EventTriggerType.Drag: if (c is IDragHandler g) { g.OnDrag(d); return true; } break;
             }
             return false;
         }

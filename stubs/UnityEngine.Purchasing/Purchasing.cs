@@ -1,10 +1,9 @@
 // Stand-in for Unity IAP: Product and a billing stand-in that answers unpaid. Only a test may set Paid; nothing else in the project sets it.
 using System;
-using UnityEngine;
 
 namespace UnityEngine.Purchasing
 {
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     public class ProductDefinition
     {
@@ -15,14 +14,12 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition;
         public string receipt;
-        public string transactionID;
         public string id { get { return definition.id; } }
 
-        public Product(string id, string receipt, string transactionID)
+        public Product(string id, string receipt)
         {
             definition = new ProductDefinition { id = id };
             this.receipt = receipt;
-            this.transactionID = transactionID;
         }
     }
 
@@ -36,11 +33,11 @@ namespace UnityEngine.Purchasing
             if (!Paid)
             {
                 Debug.Log("Purchase declined: " + productId);
-                onFailed(new Product(productId, null, null), PurchaseFailureReason.PaymentDeclined);
+                onFailed(new Product(productId, null), PurchaseFailureReason.PaymentDeclined);
                 return;
             }
             string tid = Guid.NewGuid().ToString("N");
-            onPaid(new Product(productId, "{\"Store\":\"StandIn\",\"TransactionID\":\"" + tid + "\",\"Payload\":\"" + productId + "\"}", tid));
+            onPaid(new Product(productId, "{\"Store\":\"StandIn\",\"TransactionID\":\"" + tid + "\",\"Payload\":\"" + productId + "\"}"));
         }
 
         public static void Confirm(Product p) { ConfirmedCount++; }

@@ -1,16 +1,15 @@
-// Stand-in for the engine's immediate-mode GUI (no rendering): keeps the colour and records the last drawn texture and colour.
+// Stand-in for the engine's immediate-mode GUI (no rendering): keeps the colour and records the colour and frame of the last draw.
 namespace UnityEngine
 {
     public static class GUI
     {
         public static Color color = new Color(1f, 1f, 1f, 1f);
         public static Color drawnColor;
-        public static Texture drawnTexture;
         public static int drawnFrame = -1;
 
         public static void DrawTexture(Rect position, Texture image)
         {
-            drawnColor = color; drawnTexture = image; drawnFrame = Time.frameCount;
+            drawnColor = color; drawnFrame = Time.frameCount;
         }
     }
 }

@@ -159,7 +159,7 @@ namespace UnityEngine
         {
             if (!m.gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + m.name + "' is inactive!");
+                Debug.LogError("StartCoroutine on '" + m.name + "' refused: the object is not active.");
                 return null;
             }
             var c = new Coroutine { owner = m, root = e };

@@ -107,7 +107,7 @@ namespace UnityEngine
             bool got = false;
             foreach (var c in comps.ToArray())
                 if (c is MonoBehaviour m && !m.destroyed) got |= Engine.Call(m, methodName, value);
-            if (!got) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!got) Debug.LogError("No script on " + name + " has a " + methodName + " method for the message.");
         }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
@@ -124,7 +124,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => gameObject.GetComponentInParent<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -142,9 +141,6 @@ namespace UnityEngine
     {
         internal bool awoken, started, live;
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) => Engine.StopRoutines(c => c.root == routine);
-        public void StopAllCoroutines() => Engine.StopRoutines(c => c.owner == this);
     }
 
     public class Transform : Component, IEnumerable
