@@ -6,11 +6,6 @@ using UnityEngine.UI;
 
 public static partial class Scene
 {
-	static Image MakeImage(string name, GameObject parent)
-	{
-		return Make<Image>(name, parent);
-	}
-
 	static Sprite MakeSprite(string name)
 	{
 		return Sprite.Create(new Texture2D(1, 1) { name = name }, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
@@ -20,8 +15,8 @@ public static partial class Scene
 	{
 		RectTransform bg = Add<RectTransform>(Make(name, parent));
 		bg.sizeDelta = new Vector2(321, 24);
-		MakeImage(name + "Bg", bg.gameObject);
-		fill = MakeImage(name + "Fill", bg.gameObject);
+		Make<Image>(name + "Bg", bg.gameObject);
+		fill = Make<Image>(name + "Fill", bg.gameObject);
 		fg = Add<RectTransform>(fill.gameObject);
 		fg.sizeDelta = new Vector2(300, 20);
 		return bg;
@@ -33,12 +28,12 @@ public static partial class Scene
 		Button button = MakeButton(name, parent);
 		GameObject row = button.gameObject;
 		CEquipItemCtrl ctrl = Add<CEquipItemCtrl>(row);
-		ctrl._itemImage = MakeImage(name + "Icon", row);
+		ctrl._itemImage = Make<Image>(name + "Icon", row);
 		ctrl._itemName = MakeText(name + "Name", row);
 		ctrl._itemDesc = MakeText(name + "Desc", row);
 		UIActionBarButton_KeyGroup key = Add<UIActionBarButton_KeyGroup>(row);
 		key._button = button;
-		key._equippedMark = MakeImage(name + "Equipped", row);
+		key._equippedMark = Make<Image>(name + "Equipped", row);
 		key._levelUpSfx = new AudioClip { name = "LevelUpSfx" };
 		key._expUpSfx = new AudioClip { name = "ExpUpSfx" };
 		Text level = MakeText(name + "Level", row), value = MakeText(name + "Value", row);
@@ -59,9 +54,9 @@ public static partial class Scene
 		up._maxLevelObject.GetComponent<Text>().text = "MAX";
 
 		CExpBarCtrl bar = Make<CExpBarCtrl>(name + "ExpBar", row);
-		bar._expBarImage = MakeImage(name + "ExpFill", bar.gameObject);
-		bar._imageUpgrade = MakeImage(name + "ExpUpgrade", bar.gameObject);
-		bar._imageMaxLevel = MakeImage(name + "ExpMax", bar.gameObject);
+		bar._expBarImage = Make<Image>(name + "ExpFill", bar.gameObject);
+		bar._imageUpgrade = Make<Image>(name + "ExpUpgrade", bar.gameObject);
+		bar._imageMaxLevel = Make<Image>(name + "ExpMax", bar.gameObject);
 		return ctrl;
 	}
 
@@ -71,7 +66,7 @@ public static partial class Scene
 		ItemManager items = Hero.GetComponent<ItemManager>();
 		CEquipItemLevelNoti noti = Make<CEquipItemLevelNoti>("EquipLevelNoti", Find("MainUI"));
 		noti._itemManager = items;
-		noti._mainIconNoti = MakeImage("StatusBadge", Find("StatusButton"));
+		noti._mainIconNoti = Make<Image>("StatusBadge", Find("StatusButton"));
 		noti._activationGroups = new[] { "Weapon", "SubWeapon", "Ring", "Skill", "Bag" }.Select(g => Find(g).GetComponent<ActivationGroup>()).ToArray();
 
 		foreach (string group in new[] { "Weapon", "SubWeapon", "Ring", "Bag" })
@@ -117,8 +112,8 @@ public static partial class Scene
 
 		CRingImageCtrl ringHud = Make<CRingImageCtrl>("RingHud", ui);
 		ringHud._ringGroup = ring;
-		ringHud._ringImage = MakeImage("RingIcon", ringHud.gameObject);
-		ringHud._mpGaugeImage = MakeImage("MpGauge", skills._mpUI);
+		ringHud._ringImage = Make<Image>("RingIcon", ringHud.gameObject);
+		ringHud._mpGaugeImage = Make<Image>("MpGauge", skills._mpUI);
 		ringHud._stoneMp = MakeSprite("MpGaugeStone");
 		ringHud._iceMp = MakeSprite("MpGaugeIce");
 		ringHud._flameMp = MakeSprite("MpGaugeFlame");

@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.Networking;
-using I2.Loc.SimpleJSON;
 using PlatformerPro;
 
 public class CCloudDataManager : MonoBehaviour
@@ -54,26 +51,7 @@ public class CCloudDataManager : MonoBehaviour
         _panel = panel;
         CUserLinkData user = CDXDServerConnector.instance.UserData;
         if (user != null && user.isLink)
-            StartCoroutine(LoadLastSavedDate(user));
-    }
-
-    IEnumerator LoadLastSavedDate(CUserLinkData user)
-    {
-        const string url = "/game/load.php";
-        CJsonForm form = new CJsonForm();
-        form.LANG = Application.systemLanguage.ToString();
-        form.SetValues(user, url, JsonUtility.ToJson(new CDataForm().SetTEXT(string.Empty)));
-        string json = JsonUtility.ToJson(form);
-        json = json.Replace(CSystemConstant.MD5_SEED, Assets.USecurity.Md5.ComputeHash(json).ToLower());
-        UnityWebRequest www = UnityWebRequest.Get(CSystemConstant.WEB_SERVER_URL_PREFIX + url + "?a=" + user.guid + "&b=" + WWW.EscapeURL(Assets.USecurity.Base64.Encode(json)));
-        yield return www.Send();
-        if (www.isError)
-            yield break;
-        JSONNode response = JSON.Parse(www.downloadHandler.text);
-        if ((string)response["RESULT"] == "1")
-            SetLastSavedDate(JSON.Parse(response["DATA"])["REGDATE"]);
-        else
-            SetLastSavedDate(null);
+            CDXDServerConnector.instance.LoadSavedDate(SetLastSavedDate);
     }
 
     // REGDATE is "yyyy-MM-dd HH:mm:ss" in UTC.

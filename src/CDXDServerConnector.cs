@@ -381,6 +381,19 @@ public class CDXDServerConnector : MonoBehaviour
 		StartCoroutine(CreateRequest(webServiceUrl, false, HandlerLoad, HanderLoadError));
 	}
 
+	/// <summary>
+	/// The same load request for the last cloud save date only: no waiting screen and no popup.
+	/// regdateHandler gets REGDATE, or null when there is no cloud save.
+	/// </summary>
+	public void LoadSavedDate(System.Action<string> regdateHandler) {
+		string webServiceUrl = "/game/load.php";
+		_jsonForm.SetValues (UserData, webServiceUrl, JsonUtility.ToJson (_dataForm.SetTEXT (string.Empty)));
+		StartCoroutine(CreateRequest(webServiceUrl, false, downloadHandler => {
+			JSONNode response = JSON.Parse(downloadHandler.text);
+			regdateHandler((string)response["RESULT"] == "1" ? (string)JSON.Parse(response["DATA"])["REGDATE"] : null);
+		}, HanderDefaultError));
+	}
+
 	private void HandlerLoad(DownloadHandler downloadHandler) {
 
 		StartCoroutine (AsyncHandlerLoad (downloadHandler));

@@ -162,7 +162,7 @@ namespace UnityEngine
                 Debug.LogError("StartCoroutine on '" + m.name + "' refused: the object is not active.");
                 return null;
             }
-            var c = new Coroutine { owner = m, root = e };
+            var c = new Coroutine { owner = m };
             c.stack.Push(e);
             c.Resume();
             if (!c.done) routines.Add(c);
@@ -209,7 +209,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal bool done;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object wait;
