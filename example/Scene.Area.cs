@@ -23,6 +23,7 @@ public static partial class Scene
 		objects._inactiveObjects = new[] { gate };
 
 		GameObject map = Find("MapMenu");
+		Add<CMenuCloser>(MakeButton("MapClose", map).gameObject);
 		Text name = MakeText("MapName", map);
 		Add<CMapNameCtrl>(name.gameObject).mapName = name;
 		Text count = MakeText("MapBoxCount", map);

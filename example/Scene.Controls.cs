@@ -44,6 +44,7 @@ public static partial class Scene
 
 		CSteamControlButtonCtrl steam = Make<CSteamControlButtonCtrl>("SteamControls", controller);
 		steam._steamControlPopup = MakePanel("SteamControlPopup", Canvas);
+		Add<CMenuCloser>(MakeButton("SteamControlClose", steam._steamControlPopup).gameObject);
 		steam._menuOpener = MakeMenuOpener("SteamControlButton", controller, steam._steamControlPopup);
 	}
 

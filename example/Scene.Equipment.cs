@@ -63,6 +63,7 @@ public static partial class Scene
 	static partial void BuildEquipment(GameObject root)
 	{
 		GameObject menu = Find("StatusMenu");
+		Add<CMenuCloser>(MakeButton("StatusClose", menu).gameObject);
 		ItemManager items = Hero.GetComponent<ItemManager>();
 		CEquipItemLevelNoti noti = Make<CEquipItemLevelNoti>("EquipLevelNoti", Find("MainUI"));
 		noti._itemManager = items;

@@ -69,7 +69,7 @@ public class AreaTests : SceneTest, IDisposable
 		Assert.Equal("3", Get<Text>("MapBoxCount").text);
 		Run("Box2 SetActive false");
 		UnityEngine.Object.Destroy(Scene.Find("Box3"));
-		Run("MenuManager CloseMenu");
+		Run("pointer click MapClose");
 		Run("MapButton OnClick");
 		Assert.Equal("1", Get<Text>("MapBoxCount").text);
 	}

@@ -29,7 +29,7 @@ public class EquipmentTests : SceneTest
 		Assert.Equal("StoneRing", Sprite("RingSlot"));
 		Assert.True(Get<Image>("EquipRing1Equipped").enabled);
 
-		Run("MenuManager CloseMenu");
+		Run("pointer click StatusClose");
 		Run("pointer click DevButton");
 		Run("pointer click DevAllItems");
 		Run("pointer click DevClose");
