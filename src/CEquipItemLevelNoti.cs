@@ -39,11 +39,10 @@ public class CEquipItemLevelNoti : MonoBehaviour {
 
             _activationGroups[i].Activated += HandleActivatedItem;
             _activationGroups[i].Deactivated += HandleActivatedItem;
-
-            // This sits inside the loop, so the handler is added once per activation group but
-            // removed only once in OnDestroy.
-            _itemManager.ItemCollected += OnItemCollected;
         }
+
+        // Added once, as OnDestroy removes it once.
+        _itemManager.ItemCollected += OnItemCollected;
 
         // The first check waits until the item manager has loaded its counts.
         StartCoroutine(WaitItemManagerLoaded());

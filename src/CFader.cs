@@ -34,7 +34,7 @@ public class CFader : MonoBehaviour {
 
 		GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b,alpha);
 		
-		// A new texture is created on every OnGUI call.
+		// A new texture is created on every OnGUI call and destroyed once drawn.
 		Texture2D tex = new Texture2D(1,1);
 		
 		tex.SetPixel(0,0,fadeColor);
@@ -42,6 +42,8 @@ public class CFader : MonoBehaviour {
 		tex.Apply();
 
 		GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),tex);
+
+		Destroy(tex);
 		
 		// Lerp aims past the ends, at -0.1 and 1.1, so alpha actually reaches 0 and 1 instead of
 		// only approaching them.

@@ -38,9 +38,9 @@ public class CFloorFire : CItemDrivenObject
 
     void FireExtinguishing( Collider2D other )
     {
-        // Damage off means the item is equipped. _isExtinguishing stops repeated trigger events
-        // from starting the removal again.
-        if ( !_hazard.damageCharacters && !_isExtinguishing )
+        // Damage off means the item is equipped, and only the character's touch removes the fire.
+        // _isExtinguishing stops repeated trigger events from starting the removal again.
+        if ( !_hazard.damageCharacters && !_isExtinguishing && other.GetComponentInParent<Character>() != null )
         {
             _isExtinguishing = true;
             // The 0.3 s animation runs longer than the 0.2 s destroy delay.

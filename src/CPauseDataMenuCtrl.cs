@@ -121,8 +121,8 @@ public class CPauseDataMenuCtrl : MonoBehaviour
 
     public void OnCloudSave()
     {
-        // Either a repeated tap while loading or a missing link leads to the login alert.
-        if (CDXDServerConnector.instance.UserData.isLink && !isLoading)
+        // Either a repeated tap while loading, missing user data or a missing link leads to the login alert.
+        if (CDXDServerConnector.instance.UserData != null && CDXDServerConnector.instance.UserData.isLink && !isLoading)
         {
             isLoading = true;
             CSystemPopupManager.instance.OpenPopupById(new CSystemPopupManager.YesButtonTask(() =>
@@ -140,7 +140,7 @@ public class CPauseDataMenuCtrl : MonoBehaviour
 
     public void OnCloudLoad_InMain()
     {
-        if (CDXDServerConnector.instance.UserData.isLink && !isLoading)
+        if (CDXDServerConnector.instance.UserData != null && CDXDServerConnector.instance.UserData.isLink && !isLoading)
         {
             isLoading = true;
             CSystemPopupManager.instance.OpenPopupById(new CSystemPopupManager.YesButtonTask(() =>
@@ -161,7 +161,7 @@ public class CPauseDataMenuCtrl : MonoBehaviour
     /// </summary>
     public void OnCloudLoad_InGame()
     {
-        if (CDXDServerConnector.instance.UserData.isLink)
+        if (CDXDServerConnector.instance.UserData != null && CDXDServerConnector.instance.UserData.isLink)
         {
             CSystemPopupManager.instance.OpenPopupById(new CSystemPopupManager.YesButtonTask(() =>
             {

@@ -124,6 +124,16 @@ public class CloudSignedOutTests : SceneTest
 		Run("pointer click CloudSaveButton");
 		Assert.Equal(CloudTests.Term("CloudLogin"), Text("AlertMessage"));
 		Assert.False(Scene.Find("YesNoPanel").activeSelf);
+
+		// No account at all, as when the server was down on the first run.
+		Application.persistentDataPath += "-none";
+		CloudTests.Server.UserData = null;
+		foreach (string method in new[] { "OnCloudSave", "OnCloudLoad_InMain", "OnCloudLoad_InGame" })
+		{
+			Run("Alert Close");
+			Run("DataPanel " + method);
+			Assert.True(Shown("AlertPanel"));
+		}
 	}
 
 	[Fact]

@@ -73,6 +73,11 @@ public class EquipmentTests : SceneTest
 		Assert.Equal(level, Get<CLevelManager>("Level_HunterSword").Level);
 		Assert.Equal(exp - 10 * (level - 1), Items.ItemCount("Exp"));
 		Assert.False(Get<Image>("StatusBadge").enabled);
+
+		Object.Destroy(Scene.Find("EquipLevelNoti"));
+		Engine.Step(0);
+		Hold(100);
+		Assert.False(Get<Image>("StatusBadge").enabled);
 	}
 
 	[Fact]
@@ -143,6 +148,9 @@ public class EquipmentTests : SceneTest
 		Assert.Equal(2, Items.ItemCount("Mp"));
 		Items.CollectItem(ItemClass.KEY, "IceRing", 1);
 		Run("Ring Activate IceRing");
+		Assert.Equal(0, Items.ItemCount("Mp"));
+		Run("Ring Deactivate IceRing");
+		Engine.Run(2.5f);
 		Assert.Equal(0, Items.ItemCount("Mp"));
 	}
 

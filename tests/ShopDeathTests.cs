@@ -126,6 +126,22 @@ public class ShopDeathTests : SceneTest
 		Assert.Equal("3", Text("DieCoinCount"));
 	}
 
+	// The server refuses the spend (no heart there), or the request itself (a token it does not know).
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void RefusedHeartSpendShowsTheErrorAndAllowsAnotherTry(bool unknownToken)
+	{
+		Die();
+		CDXDServerConnector.instance.UserIAPData.rcoinCount = 3;
+		if (unknownToken) CDXDServerConnector.instance.UserData.token++;
+		Run("pointer click DieHeartButton");
+		Wait(1);
+		Assert.Equal(ScriptLocalization.Get("Popup/IAP_NetworkError"), Text("AlertMessage"));
+		Assert.Equal(false, Run("DieDialog isLoadingScene"));
+		Assert.True(Health.IsDead);
+	}
+
 	[Fact]
 	public void NoHeartsOffersTheShop()
 	{

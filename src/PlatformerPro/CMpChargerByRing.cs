@@ -106,10 +106,13 @@ namespace PlatformerPro
 
         void ApplyRing()
         {
-            // No active ring returns early and leaves hasRing and the timer unchanged.
+            // No active ring stops the charging and returns early, leaving the timer unchanged.
             string itemId = _activationGroup.FirstActiveItem();
             if (string.IsNullOrEmpty(itemId))
+            {
+                hasRing = false;
                 return;
+            }
 
             if (_mpChargeTimeDic.ContainsKey(itemId))
             {
