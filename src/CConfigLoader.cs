@@ -38,5 +38,6 @@ public class CConfigLoader : MonoBehaviour
             _imgUrl = response["IMG_URL"];
         }
         CSystemConstant.IS_LOAD_SERVER_CONFIG = true;
+        www.Dispose();
     }
 }

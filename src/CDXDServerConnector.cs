@@ -111,6 +111,7 @@ public class CDXDServerConnector : MonoBehaviour
 		} else {
 			handler( www.downloadHandler );
 		}
+		www.Dispose ();
 	}
 
 	/// <summary>
@@ -401,10 +402,11 @@ public class CDXDServerConnector : MonoBehaviour
 
     IEnumerator AsyncHandlerLoad(DownloadHandler downloadHandler)
     {
-        // Defers parsing by one frame.
+        // Defers parsing by one frame; the text is read first, as the request is disposed meanwhile.
+        string text = downloadHandler.text;
         yield return true;
 
-        JSONClass response = JSON.Parse(downloadHandler.text).AsObject as JSONClass;
+        JSONClass response = JSON.Parse(text).AsObject as JSONClass;
 
         string RESULT = response["RESULT"];
         string DATA = response["DATA"];
@@ -539,6 +541,7 @@ public class CDXDServerConnector : MonoBehaviour
 		} else {
 			handler (www.downloadHandler, p, confirm );
 		}
+		www.Dispose ();
 	}
 
 	public void IApValidateReceipt(int serverId, string receipt, string sig, Product p, System.Action<Product> confirmMethod) {
@@ -645,6 +648,7 @@ public class CDXDServerConnector : MonoBehaviour
         {
             handler(www.downloadHandler, confirm, errorMethod);
         }
+        www.Dispose();
     }
 
     private void HandlerIAPUseRCoin(DownloadHandler downloadHandler, System.Action confirmMethod, System.Action errorMethod)

@@ -34,8 +34,7 @@ public class CPauseDataMenuCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Blocks repeated cloud save or load prompts until the panel is disabled. It is never reset
-    /// after a prompt completes.
+    /// Blocks repeated cloud save or load prompts while a prompt is open or its request is under way.
     /// </summary>
     private bool isLoading = false;
     void OnEnable()
@@ -121,6 +120,8 @@ public class CPauseDataMenuCtrl : MonoBehaviour
 
     public void OnCloudSave()
     {
+        // A prompt that was closed, or a request that has ended, no longer blocks the next one.
+        isLoading = isLoading && (CSystemPopupManager.instance._panel.activeSelf || CSystemWaitingBGCtrl.instance._waitingBGOBJ.activeSelf);
         // Either a repeated tap while loading, missing user data or a missing link leads to the login alert.
         if (CDXDServerConnector.instance.UserData != null && CDXDServerConnector.instance.UserData.isLink && !isLoading)
         {
@@ -140,6 +141,8 @@ public class CPauseDataMenuCtrl : MonoBehaviour
 
     public void OnCloudLoad_InMain()
     {
+        // A prompt that was closed, or a request that has ended, no longer blocks the next one.
+        isLoading = isLoading && (CSystemPopupManager.instance._panel.activeSelf || CSystemWaitingBGCtrl.instance._waitingBGOBJ.activeSelf);
         if (CDXDServerConnector.instance.UserData != null && CDXDServerConnector.instance.UserData.isLink && !isLoading)
         {
             isLoading = true;

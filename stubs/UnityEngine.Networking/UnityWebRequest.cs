@@ -14,7 +14,7 @@ namespace UnityEngine.Networking
         public string text => data == null ? null : Encoding.UTF8.GetString(data);
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly HttpRequestMessage _msg;
@@ -56,6 +56,13 @@ namespace UnityEngine.Networking
                 }
             }
             catch (Exception e) { error = e.Message; isError = true; }
+        }
+
+        // Releases the request and its download handler's buffer, as the engine frees their native memory.
+        public void Dispose()
+        {
+            _msg.Dispose();
+            downloadHandler.data = null;
         }
 
         class Op : AsyncOperation
