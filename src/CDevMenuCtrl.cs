@@ -137,7 +137,7 @@ public class CDevMenuCtrl : MonoBehaviour {
         Debug.Log("setting = " + settingText);
 
         // Aspect ratio times 100, e.g. 1920x1080 gives 178.
-        int wVal = Mathf.RoundToInt((float)Screen.width / (float)Screen.height * 100f);
+        int wVal = Mathf.RoundToInt((float)Screen.width / Screen.height * 100f);
 
         string shareText = "Screen.width = " + Screen.width + ", Screen.height = " + Screen.height + ", ratio = " + wVal + ", Screen.dpi = " + Screen.dpi + ", setting = " + settingText;
 

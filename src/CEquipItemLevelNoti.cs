@@ -55,14 +55,13 @@ public class CEquipItemLevelNoti : MonoBehaviour {
         }
 
         for (int i = 0; i < _activationGroups.Length; i++) {
-            // The bool cast uses Unity's destroyed-object check, since these may be torn down
-            // first.
-            if ((bool)_activationGroups[i]) {
+            // Unity's destroyed-object check, since these may be torn down first.
+            if (_activationGroups[i]) {
                 _activationGroups[i].Activated -= HandleActivatedItem;
                 _activationGroups[i].Deactivated -= HandleActivatedItem;
             }
         }
-        if ((bool)_itemManager) {
+        if (_itemManager) {
             _itemManager.ItemCollected -= OnItemCollected;
         }
     }

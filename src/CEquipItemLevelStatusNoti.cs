@@ -31,12 +31,12 @@ public class CEquipItemLevelStatusNoti : MonoBehaviour {
     }
 
     void OnDisable() {
-        if ((bool)_itemLevelManager) {
+        if (_itemLevelManager) {
             _itemLevelManager.OnAddExp -= OnUsingExp;
         }
         _parentNoti._itemManager.ItemCollected -= OnItemCountChanged;
         _parentNoti._itemManager.ItemConsumed -= OnItemCountChanged;
-        if ((bool)_activationGroup) {
+        if (_activationGroup) {
             _activationGroup.Activated -= HandleActivatedItem;
         }
     }

@@ -33,7 +33,7 @@ public class CHpBarSizeCtrl : MonoBehaviour {
 
     void Start() {
         if (isChangeMaxValue && _characterHealth != null) {
-            _characterHealth.MaxValuesUpdated += new System.EventHandler<HealedEventArgs>(OnMaxValueChanged);
+            _characterHealth.MaxValuesUpdated += OnMaxValueChanged;
         }
     }
 
@@ -84,9 +84,7 @@ public class CHpBarSizeCtrl : MonoBehaviour {
         _barBg.sizeDelta = new Vector2(barWidth + bgWidthPlus, _barBg.sizeDelta.y);
         _barFg.sizeDelta = new Vector2(barWidth, _barFg.sizeDelta.y);
 
-        float hp = (float)_characterHealth.CurrentHealthAsPercentage;
-
-        _fgImage.fillAmount = hp;
+        _fgImage.fillAmount = _characterHealth.CurrentHealthAsPercentage;
     }
 
 }

@@ -35,7 +35,7 @@ public class CMenuCloserUltimate : MonoBehaviour
     public void UpdatePositioning()
     {        
         // Only the height is used; the width of the screen never changes the button size.
-        float toolRatio = (float)Screen.height;
+        float toolRatio = Screen.height;
         float newWidth = toolRatio * (buttonSizeX / 10.0f);
         float newHeight = toolRatio * (buttonSizeY / 10.0f);
 

@@ -27,7 +27,7 @@ public class CObjectSizeCtrl : MonoBehaviour
     public void UpdatePositioning()
     {
         // Size scales with screen height. With _sizeX 2 at 1080 px high the width is 216.
-        float toolRatio = (float)Screen.height;
+        float toolRatio = Screen.height;
         float newWidth = toolRatio * (_sizeX / 10.0f);
         float newHeight = toolRatio * (_sizeY / 10.0f);
 

@@ -19,7 +19,7 @@ public class CRewardAdAdapter : CAdAdapter
 		{
 			if(EasyMobile.AdManager.IsRewardedAdReady(CSystemConstant.RewardAdOrder[i]))
 			{
-				selectedRewardAdNetwork = (RewardedAdNetwork) CSystemConstant.RewardAdOrder[i];
+				selectedRewardAdNetwork = CSystemConstant.RewardAdOrder[i];
 				isready = true;
 				break;
 			}
@@ -38,7 +38,7 @@ public class CRewardAdAdapter : CAdAdapter
 			{
 				if(EasyMobile.AdManager.IsInterstitialAdReady(CSystemConstant.InterstitialAdOrder[i])) 
 				{
-					selectedInterstitialAdNetwork = (InterstitialAdNetwork) CSystemConstant.InterstitialAdOrder[i];
+					selectedInterstitialAdNetwork = CSystemConstant.InterstitialAdOrder[i];
 					isready = true;
 					break;
 				}

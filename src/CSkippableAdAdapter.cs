@@ -15,7 +15,7 @@ public class CSkippableAdAdapter : CAdAdapter {
 		{
 			if(EasyMobile.AdManager.IsInterstitialAdReady(CSystemConstant.InterstitialAdOrder[i])) 
 			{
-				selectedInterstitialAdNetwork = (InterstitialAdNetwork) CSystemConstant.InterstitialAdOrder[i];
+				selectedInterstitialAdNetwork = CSystemConstant.InterstitialAdOrder[i];
 				isready = true;
 				break;
 			}

@@ -103,8 +103,6 @@ public class CSpBarSizeCtrl : MonoBehaviour
         _barFg.sizeDelta = new Vector2(bgSize, _barFg.sizeDelta.y);
 
         // A maxSp of 0 gives a division by zero here.
-        float fillAmount = (float)itemManager.ItemCount("Sp") / (float)maxSp;
-
-        _fgImage.fillAmount = fillAmount;
+        _fgImage.fillAmount = (float)itemManager.ItemCount("Sp") / maxSp;
     }
 }
