@@ -137,9 +137,9 @@ public class CDevMenuCtrl : MonoBehaviour {
         Debug.Log("setting = " + settingText);
 
         // Aspect ratio times 100, e.g. 1920x1080 gives 178.
-        int wVal = Mathf.RoundToInt((float)Screen.width / Screen.height * 100f);
+        int ratio = Mathf.RoundToInt((float)Screen.width / Screen.height * 100f);
 
-        string shareText = "Screen.width = " + Screen.width + ", Screen.height = " + Screen.height + ", ratio = " + wVal + ", Screen.dpi = " + Screen.dpi + ", setting = " + settingText;
+        string shareText = "Screen.width = " + Screen.width + ", Screen.height = " + Screen.height + ", ratio = " + ratio + ", Screen.dpi = " + Screen.dpi + ", setting = " + settingText;
 
         EasyMobile.MobileNativeShare.ShareText(shareText, string.Empty);
     }

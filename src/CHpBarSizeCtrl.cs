@@ -60,14 +60,14 @@ public class CHpBarSizeCtrl : MonoBehaviour {
                 ResizeBarImages();
             }
             else {
-                StartCoroutine(WaitItemManagerLoaded());
+                StartCoroutine(WaitCharacterLoaded());
             }
 
             ResizeBarImages();
         }
     }
 
-    IEnumerator WaitItemManagerLoaded() {
+    IEnumerator WaitCharacterLoaded() {
         while (!_character.IsLoaded) {
             yield return null;
         }
@@ -76,10 +76,9 @@ public class CHpBarSizeCtrl : MonoBehaviour {
     }
 
     private void ResizeBarImages() {
-        // This is the maximum health, not a bonus amount.
-        int healthPlus = _characterHealth.MaxHealth;
+        int maxHealth = _characterHealth.MaxHealth;
         
-        float barWidth = Mathf.Min(maxBarWidth, (healthPlus / maxValue) * maxBarWidth);
+        float barWidth = Mathf.Min(maxBarWidth, (maxHealth / maxValue) * maxBarWidth);
         // The background stays wider than the fill by bgWidthPlus to leave room for its border.
         _barBg.sizeDelta = new Vector2(barWidth + bgWidthPlus, _barBg.sizeDelta.y);
         _barFg.sizeDelta = new Vector2(barWidth, _barFg.sizeDelta.y);
