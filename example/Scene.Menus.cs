@@ -41,10 +41,8 @@ public static partial class Scene
 		Button store = MakeButton("StoreButton", pause);
 		CPlatformImageButton platform = Add<CPlatformImageButton>(store.gameObject);
 		platform._uiImage = store.GetComponent<Image>();
-		platform._androidImage = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-		platform._androidImage.name = "StoreBadgeAndroid";
-		platform._iosImage = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-		platform._iosImage.name = "StoreBadgeIOS";
+		platform._androidImage = MakeSprite("StoreBadgeAndroid");
+		platform._iosImage = MakeSprite("StoreBadgeIOS");
 
 		GameObject devUI = Make("DevUIPanel", Canvas);
 		MakeText("DevUILabel", devUI).text = "DEV";
