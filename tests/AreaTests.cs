@@ -65,13 +65,13 @@ public class AreaTests : SceneTest, IDisposable
 	public void MapShowsAreaNameAndRemainingBoxes()
 	{
 		Run("MapButton OnClick");
-		Assert.Equal("Prison", Get<Text>("MapName").text);
-		Assert.Equal("3", Get<Text>("MapBoxCount").text);
+		Assert.Equal("Prison", Text("MapName"));
+		Assert.Equal("3", Text("MapBoxCount"));
 		Run("Box2 SetActive false");
 		UnityEngine.Object.Destroy(Scene.Find("Box3"));
 		Run("pointer click MapClose");
 		Run("MapButton OnClick");
-		Assert.Equal("1", Get<Text>("MapBoxCount").text);
+		Assert.Equal("1", Text("MapBoxCount"));
 	}
 
 	[Fact]

@@ -20,7 +20,7 @@ public class EquipmentTests : SceneTest
 	public void MenuListsGroupItemsAndRowClickEquips()
 	{
 		Run("StatusButton OnClick");
-		Assert.Equal("Hunter Sword", Get<Text>("EquipWeapon1Name").text);
+		Assert.Equal("Hunter Sword", Text("EquipWeapon1Name"));
 		Assert.Equal("SteelAxe", Sprite("EquipWeapon2Icon"));
 		Assert.False(Get<Button>("EquipWeapon2").interactable);
 		Assert.Equal("HunterSword", Sprite("WeaponSlot"));
@@ -55,8 +55,8 @@ public class EquipmentTests : SceneTest
 			Engine.Run(6);
 		});
 		Assert.Equal(20, Items.ItemCount("Exp"));
-		Assert.Equal("2", Get<Text>("EquipWeapon1Level").text);
-		Assert.Equal("1.5", Get<Text>("EquipWeapon1Value").text);
+		Assert.Equal("2", Text("EquipWeapon1Level"));
+		Assert.Equal("1.5", Text("EquipWeapon1Value"));
 		Assert.Contains("ReportProgress: Trustworthy sword", log);
 	}
 

@@ -115,7 +115,7 @@ public class LevelObjectsTests : SceneTest
 		string Enter()
 		{
 			Run("Coffin EnterTriggerCharacter Hero");
-			return Get<UnityEngine.UI.Text>("MessageText").text;
+			return Text("MessageText");
 		}
 		Assert.Equal("You need the Ronin's note to open this coffin.", Enter());
 		Run("Hero CollectItem KEY RoninNote 1");

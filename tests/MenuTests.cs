@@ -84,7 +84,7 @@ public class MenuTests : SceneTest
 		Run("Alert OpenPopupById CloudLogin");
 		Run("YesNo OpenPopupById none CloudSave true");
 		Assert.True(Shown("PopupBG") && Shown("AlertPanel") && Shown("YesNoPanel"));
-		Assert.Equal(ScriptLocalization.Get("Popup/CloudSave"), Get<Text>("YesNoMessage").text);
+		Assert.Equal(ScriptLocalization.Get("Popup/CloudSave"), Text("YesNoMessage"));
 		Run("PopupManager ClosePopup");
 		Assert.True(Shown("AlertPanel") && Shown("PopupBG") && !Shown("YesNoPanel"));
 		Run("PopupManager ClosePopup");
@@ -108,7 +108,7 @@ public class MenuTests : SceneTest
 	{
 		bool closed = false;
 		CMessagePopup.instance.ShowPopup("Saved", () => closed = true);
-		Assert.Equal("Saved", Get<Text>("MessageText").text);
+		Assert.Equal("Saved", Text("MessageText"));
 		Run("pointer click MessageClose");
 		Assert.True(closed && !Shown("MessagePanel"));
 	}
@@ -141,7 +141,7 @@ public class MenuTests : SceneTest
 		PlayerPrefs.SetFloat("PlayTime", 93784);
 		Scene.Build();
 		Run("PauseButton OnClick");
-		Assert.StartsWith("26 H  03 M  0", Get<Text>("PausePlayTime").text);
+		Assert.StartsWith("26 H  03 M  0", Text("PausePlayTime"));
 	}
 
 	[Fact]
@@ -202,7 +202,7 @@ public class MenuTests : SceneTest
 			Run("PauseButton OnClick");
 			Run("Alert OpenCloudLoginAlert");
 			Assert.Equal(korean, Shown("KoreanOnlyNotice"));
-			Assert.Equal(korean, Get<Text>("AlertTitle").text.Any(c => c >= 0xAC00 && c <= 0xD7A3));
+			Assert.Equal(korean, Text("AlertTitle").Any(c => c >= 0xAC00 && c <= 0xD7A3));
 		}
 		finally { Application.systemLanguage = old; }
 	}
